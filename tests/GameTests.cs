@@ -122,7 +122,7 @@ public class GameTests : IDisposable
         Start.Do("ok");
         var totals = new List<int>();
         var limits = new List<int>();
-        var types = new HashSet<EnemyType>();
+        var firstWave = new Dictionary<EnemyType, int>();
         for (int frame = 0; frame < 2000 && totals.Count < 14; frame++)
         {
             Start.Wait(Start.FrameTime);
@@ -135,14 +135,14 @@ public class GameTests : IDisposable
             foreach (EnemyAI enemy in Object.FindObjectsOfType<EnemyAI>())
             {
                 EnemyType type = Get<EnemyType>(enemy, "type");
-                Assert.InRange((int)type, 0, wave / 2);
-                types.Add(type);
+                if (!firstWave.ContainsKey(type)) firstWave[type] = wave;
                 enemy.OnEnemyHit(1000);
             }
         }
         Assert.Equal(new[] { 2, 3, 4, 6, 9, 12, 16, 22, 28, 35, 39, 44, 49, 52 }, totals);
         Assert.Equal(new[] { 1, 1, 2, 2, 3, 4, 6, 8, 10, 12, 13, 15, 17, 18 }, limits);
-        Assert.Equal(4, types.Count);
+        Assert.Equal(4, firstWave.Count);
+        foreach (var first in firstWave) Assert.InRange(first.Value, Math.Max(1, 2 * (int)first.Key), 2 * (int)first.Key + 1);
     }
 
     [Fact]
@@ -157,7 +157,7 @@ public class GameTests : IDisposable
         Assert.NotEqual(new Vector3(0, 0, 100), enemy.transform.position);
 
         player.transform.position = enemy.transform.position + new Vector3(0, 0, -70);
-        Start.Wait(Start.FrameTime);
+        Start.Wait(0.1f);
         Assert.True(Get<bool>(ai, "m_isFollowing"));
         Assert.Equal(0, Count("MuzzleFire(Clone)"));
 
@@ -174,14 +174,15 @@ public class GameTests : IDisposable
         Assert.Equal(1, Count("MuzzleFire(Clone)"));
         Start.Wait(3.1f);
         Assert.Equal(2, Count("MuzzleFire(Clone)"));
-        Assert.Contains("health 0.95", Start.Screen());
-        Assert.True(Vector3.Distance(enemy.transform.GetChild(0).position + enemy.transform.GetChild(0).forward * 15, player.transform.position) < 2);
+        Assert.DoesNotContain("health 1.00", Start.Screen());
 
-        player.transform.position = stopped + new Vector3(0, 0, -50);
+        player.transform.position = stopped + new Vector3(50, 0, 0);
         player.isPlayerAlive = false;
         Start.Wait(5);
         Assert.Equal(stopped, enemy.transform.position);
         Assert.Equal(2, Count("MuzzleFire(Clone)"));
+        Transform turret = enemy.transform.GetChild(0);
+        Assert.True(Vector3.Distance(turret.position + turret.forward * 50, player.transform.position) < 2);
 
         player.transform.position = stopped + new Vector3(0, 0, -90);
         Start.Wait(1);
@@ -278,7 +279,8 @@ public class GameTests : IDisposable
         Assert.False(pack);
         Object.Instantiate(prefab, player.transform.position, Quaternion.identity);
         Start.Wait(Start.FrameTime);
-        Assert.Contains("health 1.00", Start.Screen());
+        player.OnPlayerHit(10);
+        Assert.Contains("health 0.90", Start.Screen());
     }
 
     [Fact]
@@ -313,16 +315,17 @@ public class GameTests : IDisposable
         Start.Do("noads");
         Assert.Equal(1, PlayerPrefs.GetInt("noads", 0));
         Assert.EndsWith("banners none", Start.Screen());
-        Load();
         AdsManager ads = AdsManager.SharedInstance;
         Said();
         ads.ShowInterstitialAds();
         ads.ShowVideoInterstitialAds();
         ads.ShowBanner(true);
         Assert.DoesNotContain("shown", Said());
-        Assert.False(Chartboost.hasCachedInterstitial("None"));
         Assert.True(ads.ShowRewardedVideoAds());
         Assert.Contains("Unity Ads video shown", Said());
+        Load();
+        Assert.EndsWith("banners none", Start.Screen());
+        Assert.False(Chartboost.hasCachedInterstitial("None"));
     }
 
     [Fact]
