@@ -10,15 +10,16 @@ public class Bullet : MonoBehaviour
     private void OnTriggerEnter(Collider collider)
     {
         // The Player or EnemyAI sits on the struck object's root.
-        Transform root = collider.transform.root;
+        Player player = collider.transform.root.GetComponent<Player>();
+        EnemyAI enemy = collider.transform.root.GetComponent<EnemyAI>();
 
-        if (root.GetComponent<Player>() != null)
+        if (player != null)
         {
-            root.GetComponent<Player>().OnPlayerHit(damage);
+            player.OnPlayerHit(damage);
         }
-        else if (root.GetComponent<EnemyAI>() != null)
+        else if (enemy != null)
         {
-            root.GetComponent<EnemyAI>().OnEnemyHit(damage);
+            enemy.OnEnemyHit(damage);
         }
 
         //-- Destroy bullet, on the ground too --
