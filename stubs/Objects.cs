@@ -37,7 +37,6 @@ namespace UnityEngine
                 }
             }
             clone.name = original.name + "(Clone)";
-            clone.isPrefab = false;
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             Engine.Refresh(clone);
