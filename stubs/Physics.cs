@@ -70,15 +70,16 @@ namespace UnityEngine
             Vector3 d = direction.normalized;
             foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
             {
+                Vector3 min = box.min, max = box.max;
                 float near = 0, far = maxDistance;
                 for (int i = 0; i < 3; i++)
                 {
                     if (Math.Abs(d[i]) < 1e-6f)
                     {
-                        if (origin[i] < box.min[i] || origin[i] > box.max[i]) far = -1;
+                        if (origin[i] < min[i] || origin[i] > max[i]) far = -1;
                         continue;
                     }
-                    float a = (box.min[i] - origin[i]) / d[i], b = (box.max[i] - origin[i]) / d[i];
+                    float a = (min[i] - origin[i]) / d[i], b = (max[i] - origin[i]) / d[i];
                     near = Math.Max(near, Math.Min(a, b));
                     far = Math.Min(far, Math.Max(a, b));
                 }
@@ -94,13 +95,14 @@ namespace UnityEngine
         internal static void Triggers()
         {
             BoxCollider[] boxes = Object.FindObjectsOfType<BoxCollider>();
+            Vector3[] mins = boxes.Select(box => box.min).ToArray(), maxes = boxes.Select(box => box.max).ToArray();
             var now = new HashSet<Tuple<BoxCollider, BoxCollider>>();
             for (int i = 0; i < boxes.Length; i++)
             {
                 for (int j = i + 1; j < boxes.Length; j++)
                 {
                     BoxCollider a = boxes[i], b = boxes[j];
-                    if (!(a.isTrigger || b.isTrigger) || !Overlap(a, b)) continue;
+                    if (!(a.isTrigger || b.isTrigger) || !Overlap(mins[i], maxes[i], mins[j], maxes[j])) continue;
                     var pair = Tuple.Create(a, b);
                     now.Add(pair);
                     if (touching.Contains(pair)) continue;
@@ -111,11 +113,11 @@ namespace UnityEngine
             touching = now;
         }
 
-        static bool Overlap(BoxCollider a, BoxCollider b)
+        static bool Overlap(Vector3 aMin, Vector3 aMax, Vector3 bMin, Vector3 bMax)
         {
             for (int i = 0; i < 3; i++)
             {
-                if (a.max[i] < b.min[i] || b.max[i] < a.min[i]) return false;
+                if (aMax[i] < bMin[i] || bMax[i] < aMin[i]) return false;
             }
             return true;
         }
