@@ -198,7 +198,7 @@ public static class Start
     }
 
     // Serialized fields, set before Awake as the engine does when it loads a scene.
-    static void Set(object target, params object[] namesAndValues)
+    public static void Set(object target, params object[] namesAndValues)
     {
         for (int i = 0; i < namesAndValues.Length; i += 2)
         {
@@ -206,7 +206,7 @@ public static class Start
         }
     }
 
-    static T Get<T>(object target, string name)
+    public static T Get<T>(object target, string name)
     {
         return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GoogleMobileAds.Api;
 using Prime31;
 using UnityEngine;
@@ -49,16 +48,6 @@ public class GameTests : IDisposable
         return said;
     }
 
-    static T Get<T>(object target, string field)
-    {
-        return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-    }
-
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     static void Play()
     {
         Start.Do("play");
@@ -67,7 +56,7 @@ public class GameTests : IDisposable
 
     static GameObject Spawn(EnemyType type, Vector3 at)
     {
-        var prefabs = Get<GameObject[]>(Object.FindObjectOfType<EnemySpawnerEndlessMode>(), "enemyPrefabs");
+        var prefabs = Start.Get<GameObject[]>(Object.FindObjectOfType<EnemySpawnerEndlessMode>(), "enemyPrefabs");
         return Object.Instantiate(prefabs[(int)type], at, Quaternion.identity);
     }
 
@@ -78,7 +67,7 @@ public class GameTests : IDisposable
     {
         Assert.Equal("[Menu] Score: 0 | health 1.00 | final  | enemies 0 | music 1.00 | banners Top", Start.Screen());
         Assert.Contains("Store started", Said());
-        Assert.True(Get<InterstitialAd>(AdsManager.SharedInstance, "interstitial").IsLoaded());
+        Assert.True(Start.Get<InterstitialAd>(AdsManager.SharedInstance, "interstitial").IsLoaded());
         Assert.True(Advertisement.IsReady());
         Assert.True(Chartboost.hasCachedInterstitial("None"));
     }
@@ -117,8 +106,8 @@ public class GameTests : IDisposable
     {
         Play();
         var spawner = Object.FindObjectOfType<EnemySpawnerEndlessMode>();
-        Set(spawner, "waveDelay", 0.0f);
-        Set(spawner, "spawnDelay", 0.0f);
+        Start.Set(spawner, "waveDelay", 0.0f);
+        Start.Set(spawner, "spawnDelay", 0.0f);
         Start.Do("ok");
         var totals = new List<int>();
         var limits = new List<int>();
@@ -126,15 +115,15 @@ public class GameTests : IDisposable
         for (int frame = 0; frame < 2000 && totals.Count < 14; frame++)
         {
             Start.Wait(Start.FrameTime);
-            short wave = Get<short>(spawner, "currentWaveNumber");
+            short wave = Start.Get<short>(spawner, "currentWaveNumber");
             if (totals.Count < wave)
             {
-                totals.Add(Get<int>(spawner, "maxEnemyCount"));
-                limits.Add(Get<int>(spawner, "concurrentEnemyCount"));
+                totals.Add(Start.Get<int>(spawner, "maxEnemyCount"));
+                limits.Add(Start.Get<int>(spawner, "concurrentEnemyCount"));
             }
             foreach (EnemyAI enemy in Object.FindObjectsOfType<EnemyAI>())
             {
-                EnemyType type = Get<EnemyType>(enemy, "type");
+                EnemyType type = Start.Get<EnemyType>(enemy, "type");
                 if (!firstWave.ContainsKey(type)) firstWave[type] = wave;
                 enemy.OnEnemyHit(1000);
             }
@@ -153,12 +142,12 @@ public class GameTests : IDisposable
         GameObject enemy = Spawn(EnemyType.Mild, new Vector3(0, 0, 100));
         var ai = enemy.GetComponent<EnemyAI>();
         Start.Wait(1);
-        Assert.False(Get<bool>(ai, "m_isFollowing"));
+        Assert.False(Start.Get<bool>(ai, "m_isFollowing"));
         Assert.NotEqual(new Vector3(0, 0, 100), enemy.transform.position);
 
         player.transform.position = enemy.transform.position + new Vector3(0, 0, -70);
         Start.Wait(0.1f);
-        Assert.True(Get<bool>(ai, "m_isFollowing"));
+        Assert.True(Start.Get<bool>(ai, "m_isFollowing"));
         Assert.Equal(0, Count("MuzzleFire(Clone)"));
 
         player.transform.position = enemy.transform.position + new Vector3(0, 0, -50);
@@ -170,7 +159,7 @@ public class GameTests : IDisposable
         player.transform.position = enemy.transform.position + new Vector3(0, 0, -15);
         Start.Wait(1);
         Vector3 stopped = enemy.transform.position;
-        Assert.True(Get<bool>(ai, "m_isLookOnlyMode"));
+        Assert.True(Start.Get<bool>(ai, "m_isLookOnlyMode"));
         Assert.Equal(1, Count("MuzzleFire(Clone)"));
         Start.Wait(3.1f);
         Assert.Equal(2, Count("MuzzleFire(Clone)"));
@@ -186,7 +175,7 @@ public class GameTests : IDisposable
 
         player.transform.position = stopped + new Vector3(0, 0, -90);
         Start.Wait(1);
-        Assert.False(Get<bool>(ai, "m_isFollowing") || Get<bool>(ai, "m_isLookOnlyMode"));
+        Assert.False(Start.Get<bool>(ai, "m_isFollowing") || Start.Get<bool>(ai, "m_isLookOnlyMode"));
         Assert.NotEqual(stopped, enemy.transform.position);
     }
 
@@ -207,9 +196,9 @@ public class GameTests : IDisposable
         Assert.Equal(new[] { "[Ready] Score: 65 ", "[Ready] Score: 145 ", "[Ready] Score: 245 ", "[Ready] Score: 370 " }, scores);
         Assert.Equal(4, Count("Explosion(Clone)"));
         var shot = Spawn(EnemyType.Pro, new Vector3(0, 0, 300)).GetComponent<EnemyAI>();
-        Object.Instantiate(Get<GameObject>(shot, "bulletPrefab"), shot.transform.position + Vector3.up, Quaternion.identity);
+        Object.Instantiate(Start.Get<GameObject>(shot, "bulletPrefab"), shot.transform.position + Vector3.up, Quaternion.identity);
         Start.Wait(Start.FrameTime);
-        Assert.Equal(95, Get<float>(shot, "m_health"));
+        Assert.Equal(95, Start.Get<float>(shot, "m_health"));
         Assert.Null(Object.FindObjectOfType<Bullet>());
         Start.Wait(Start.FrameTime);
         Assert.Single(Object.FindObjectsOfType<EnemyAI>());
@@ -267,7 +256,7 @@ public class GameTests : IDisposable
         Play();
         var player = Object.FindObjectOfType<Player>();
         player.OnPlayerHit(40);
-        var prefab = Get<GameObject>(Get<GameObject[]>(Object.FindObjectOfType<EnemySpawnerEndlessMode>(), "enemyPrefabs")[0].GetComponent<EnemyAI>(), "healthPack");
+        var prefab = Start.Get<GameObject>(Start.Get<GameObject[]>(Object.FindObjectOfType<EnemySpawnerEndlessMode>(), "enemyPrefabs")[0].GetComponent<EnemyAI>(), "healthPack");
         GameObject pack = Object.Instantiate(prefab, new Vector3(30, 0, 0), Quaternion.identity);
         Start.Wait(1.5f);
         Assert.Equal(90, pack.transform.rotation.eulerAngles.y, 1);
@@ -300,7 +289,7 @@ public class GameTests : IDisposable
         Start.Do("ok");
         Object.FindObjectOfType<Player>().OnPlayerHit(1000);
         Start.Wait(1.5f);
-        Assert.InRange(Get<AudioSource>(UIManager.SharedInstance, "musicSrc").volume, 0.4f, 0.42f);
+        Assert.InRange(Start.Get<AudioSource>(UIManager.SharedInstance, "musicSrc").volume, 0.4f, 0.42f);
     }
 
     [Fact]
@@ -353,7 +342,7 @@ public class GameTests : IDisposable
         Said();
         ads.ShowInterstitialAds();
         Assert.Contains("AdMob interstitial shown", Said());
-        Set(ads, "admobInterstitialID", "");
+        Start.Set(ads, "admobInterstitialID", "");
         ads.CacheInterstitialAds();
         ads.ShowInterstitialAds();
         Assert.Contains("Chartboost interstitial shown", Said());
@@ -364,7 +353,7 @@ public class GameTests : IDisposable
         ads.ShowVideoInterstitialAds();
         Assert.Contains("Chartboost interstitial shown", Said());
         Chartboost.cached.Clear();
-        Set(ads, "admobInterstitialID", "placeholder-interstitial");
+        Start.Set(ads, "admobInterstitialID", "placeholder-interstitial");
         ads.CacheInterstitialAds();
         Chartboost.cached.Clear();
         ads.ShowVideoInterstitialAds();
