@@ -255,7 +255,7 @@ public class EnemyAI : MonoBehaviour
         //-- Create a gunfire effect --
         if (firePrefab)
         {
-            var fireClone = Instantiate(firePrefab, bulletSpawnPoint.position, bulletSpawnPoint.rotation) as GameObject;
+            var fireClone = Instantiate(firePrefab, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
             // Parented so the muzzle effect follows the barrel.
             fireClone.transform.parent = bulletSpawnPoint;
         }
@@ -265,7 +265,7 @@ public class EnemyAI : MonoBehaviour
         {
             // Spawns spawnOffset ahead of the muzzle, by default 1 unit, to clear the barrel.
             // Speed defaults to 250 along the barrel direction.
-            var clone = Instantiate(bulletPrefab, bulletSpawnPoint.position + bulletSpawnPoint.forward * spawnOffset, bulletSpawnPoint.rotation) as GameObject;
+            var clone = Instantiate(bulletPrefab, bulletSpawnPoint.position + bulletSpawnPoint.forward * spawnOffset, bulletSpawnPoint.rotation);
             clone.GetComponent<Rigidbody>().velocity = bulletSpawnPoint.forward * bulletVelocity;
         }
 

@@ -50,7 +50,7 @@ public class Player : MonoBehaviour
             isPlayerAlive = false;
 
             //-- Create smoke fire --
-            Instantiate(fireParticle, transform.GetChild(1).transform.position, Quaternion.identity);
+            Instantiate(fireParticle, transform.GetChild(1).position, Quaternion.identity);
 
             //-- Game Over - Show game over --
             UIManager.SharedInstance.ShowGameOverScreen(score);
