@@ -267,9 +267,7 @@ public class UIManager : MonoBehaviour
     void ShowFullScreenAds()
     {
         // The integer range excludes 3, so a video interstitial shows one time in three.
-        var rand = Random.Range(0, 3);
-
-        if (rand == 1)
+        if (Random.Range(0, 3) == 1)
         {
             AdsManager.SharedInstance.ShowVideoInterstitialAds();
         }
