@@ -279,7 +279,7 @@ public class AdsManager : MonoBehaviour
         bool isAdShown = false;
 
         //Show Unity Ad first
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady(rewardedVideoZoneID))
         {
             ShowOptions rewardedVideoOptions = new ShowOptions();
             rewardedVideoOptions.resultCallback = OnUnityRewardedVideoShown;
@@ -359,7 +359,7 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Always copies the Android settings. The iOS fields are not read by this class.
+    /// Copies the Android settings, and on iOS the iOS settings over them.
     /// </summary>
     void InitializeIDs()
     {
@@ -368,5 +368,14 @@ public class AdsManager : MonoBehaviour
         unityAdsID = unityAdsAndroid;
         chartboostAppID = chartboostAppIdAndroid;
         chartboostSignature = chartboostSignatureAndroid;
+
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            admobBannerID = admobBannerIOS;
+            admobInterstitialID = admobInterstitialIOS;
+            unityAdsID = unityAdsIOS;
+            chartboostAppID = chartboostAppIdIOS;
+            chartboostSignature = chartboostSignatureIOS;
+        }
     }
 }

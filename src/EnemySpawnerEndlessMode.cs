@@ -91,7 +91,7 @@ public class EnemySpawnerEndlessMode : MonoBehaviour
     public void StartGeneratingEnemies()
     {
         // Stop previously going processes
-        StopCoroutine(StartNextWave());
+        StopAllCoroutines();
 
         StartCoroutine(StartNextWave());
     }
@@ -146,15 +146,22 @@ public class EnemySpawnerEndlessMode : MonoBehaviour
         Vector3 spawnPosition = Vector3.zero;
 
         //Check if position generated is proper ground. Enemy shouldn't spawn in air
+        int attempts = 0;
         do
         {
-            // Samples integer offsets inside the spawner's x/z scale. It retries until a Ground
-            // hit is found, and a hit exactly at the world origin also counts as a miss.
+            // Samples integer offsets inside the spawner's x/z scale. It tries up to 10 times for a
+            // Ground hit, and a hit exactly at the world origin also counts as a miss.
             spawnPosition = DetectGround(transform.position + new Vector3(Random.Range((int)(-transform.localScale.x / 2.0f), (int)(transform.localScale.x / 2.0f)),
                 0.0f,
                 Random.Range((int)(-transform.localScale.z / 2.0f), (int)(transform.localScale.z / 2.0f))));
         }
-        while (spawnPosition == Vector3.zero);
+        while (spawnPosition == Vector3.zero && ++attempts < 10);
+
+        // Without ground the spawn is skipped like a full cap, and retried on the next pass.
+        if (spawnPosition == Vector3.zero)
+        {
+            return;
+        }
 
         Instantiate(GetEnemyPrefab(), spawnPosition, Quaternion.identity);
 

@@ -34,6 +34,12 @@ public class Player : MonoBehaviour
 		// Vibrates on every hit, including hits after death.
 		Handheld.Vibrate();
 
+        // Game over has run already, so a hit after death changes nothing else.
+        if (!isPlayerAlive)
+        {
+            return;
+        }
+
         //-- Apply damage --
         health -= damage;
 

@@ -28,6 +28,7 @@ public class SliderPrefs : MonoBehaviour
             var slider = GetComponent<Slider>();
 
             slider.value = PlayerPrefs.GetFloat(prefsName, 1.0f);
+            slider.onValueChanged.RemoveListener(SetValue);
             slider.onValueChanged.AddListener(SetValue);
         }
     }

@@ -103,7 +103,8 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string appId) { gameId = appId; }
 
-        public static bool IsReady() { return !string.IsNullOrEmpty(gameId); }
+        // The stand-in has no placements: every one is ready once initialized.
+        public static bool IsReady(string placementId = null) { return !string.IsNullOrEmpty(gameId); }
 
         public static void Show() { Show(null, null); }
 

@@ -249,6 +249,8 @@ namespace UnityEngine
 
         public void StopCoroutine(System.Collections.IEnumerator routine) { Engine.coroutines.RemoveAll(c => c.routine == routine); }
 
+        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
+
         public void Invoke(string methodName, float time) { StartCoroutine(Invoked(methodName, time)); }
 
         System.Collections.IEnumerator Invoked(string methodName, float time)

@@ -25,7 +25,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
         public static bool isEditor { get { return false; } }
 
         public static void OpenURL(string url) { Debug.Log("Opens " + url); }
@@ -103,6 +103,8 @@ namespace UnityEngine.Events
         UnityAction<T0> listeners;
 
         public void AddListener(UnityAction<T0> call) { listeners += call; }
+
+        public void RemoveListener(UnityAction<T0> call) { listeners -= call; }
 
         public void Invoke(T0 arg0)
         {

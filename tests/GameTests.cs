@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using GoogleMobileAds.Api;
 using Prime31;
 using UnityEngine;
@@ -25,7 +26,11 @@ public class GameTests : IDisposable
         Load();
     }
 
-    public void Dispose() { Console.SetOut(console); }
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Application.platform = RuntimePlatform.Android;
+    }
 
     // The engine and the stand-ins start over, as a new run of the program would.
     void Load()
@@ -70,6 +75,10 @@ public class GameTests : IDisposable
         Assert.True(Start.Get<InterstitialAd>(AdsManager.SharedInstance, "interstitial").IsLoaded());
         Assert.True(Advertisement.IsReady());
         Assert.True(Chartboost.hasCachedInterstitial("None"));
+
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Load();
+        Assert.Equal("UNITY_ADS_IOS_GAME_ID", Start.Get<string>(AdsManager.SharedInstance, "unityAdsID"));
     }
 
     [Fact]
@@ -84,12 +93,15 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void ReadyOkStartsWavesWithOneEnemyAliveOnTheGroundUntilItDies()
+    public async Task ReadyOkStartsWavesWithOneEnemyAliveOnTheGroundUntilItDies()
     {
         Play();
         Start.Do("ok");
         Assert.StartsWith("[GamePlay]", Start.Screen());
+        var spawner = Object.FindObjectOfType<EnemySpawnerEndlessMode>();
+        spawner.StartGeneratingEnemies();
         Start.Wait(2.1f);
+        Assert.Equal(1, Start.Get<short>(spawner, "currentWaveNumber"));
         EnemyAI first = Object.FindObjectOfType<EnemyAI>();
         Assert.Equal(0, first.transform.position.y, 3);
         Assert.InRange(Math.Abs(first.transform.position.x), 0, 80);
@@ -99,6 +111,12 @@ public class GameTests : IDisposable
         Start.Wait(1.6f);
         Assert.Single(Object.FindObjectsOfType<EnemyAI>());
         Assert.False(first);
+
+        // Off the ground a spawn is skipped, and the frames go on.
+        spawner.transform.position = new Vector3(1000, 50, 1000);
+        Object.FindObjectOfType<EnemyAI>().OnEnemyHit(1000);
+        await Task.Run(() => Start.Wait(4)).WaitAsync(TimeSpan.FromSeconds(10));
+        Assert.Empty(Object.FindObjectsOfType<EnemyAI>());
     }
 
     [Fact]
@@ -220,6 +238,7 @@ public class GameTests : IDisposable
         Assert.NotEmpty(GameObject.FindGameObjectsWithTag("GameController"));
 
         player.OnPlayerHit(60);
+        player.OnPlayerHit(5);
         Assert.False(player.isPlayerAlive);
         Assert.Equal(1, Count("Smoke(Clone)"));
         Assert.Empty(GameObject.FindGameObjectsWithTag("GameController"));
